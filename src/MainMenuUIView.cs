@@ -288,6 +288,7 @@ public class MainMenuUIView : EMonoBehaviour
         profilePanel = rectTransforms["PlayerProfile"];
         profilePic = profilePanel.FindChild("ProfilePic").GetComponent<RawImage>();
         profileNameText = profilePanel.FindChild("ProfileName").GetComponent<Text>();
+        statsText = profilePanel.FindChild("StatsText").GetComponent<Text>();
         rankText = profilePanel.FindChild("PilotClass/ProfileClassLetter").GetComponent<Text>();
         rankBadge = rectTransforms["Badge"].GetComponent<Image>();
         classLetter = rectTransforms["ProfileClassLetter"].GetComponent<Text>();
@@ -1166,6 +1167,7 @@ public class MainMenuUIView : EMonoBehaviour
 
         if (rank < list.Length)
         {
+            list[rank].gameObject.SetActive(true);
             list[rank].SetName(name);
 
             if (isFacebook)
@@ -1836,7 +1838,7 @@ public class MainMenuUIView : EMonoBehaviour
             // children.
             worldLine[index - 1].color = selectDay;
 
-            if (index < worldText.Length)
+            if (index - 1 < worldText.Length)
             {
                 worldText[index - 1].color = selectDay;
             }

@@ -1,0 +1,4 @@
+public class DataController : MonoSingleton<DataController>
+{
+    public PlayerData playerData = new PlayerData();
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Bingo
+{
+    /// <summary>
+    /// The base class of the game's scripts.
+    /// </summary>
+    public class EMonoBehaviour : MonoBehaviour
+    {
+    }
+}
