@@ -14,7 +14,8 @@ using Xunit;
 /// </summary>
 public class MenuTests
 {
-    private const string Fade = "MainMenuCanvas/MainMenu/FadeGroup/";
+    private const string Menu = "MainMenuCanvas/MainMenu/";
+    private const string Fade = Menu + "FadeGroup/";
     private static readonly Color selectDay = new Color(0.68f, 0.9f, 0.35f, 1f);
     private static readonly Color notSelectDay = new Color(0.23f, 0.24f, 0.25f, 1f);
     private readonly MainMenuUIView menu;
@@ -168,7 +169,7 @@ public class MenuTests
         string screen = Run("click CurrentQuest", "wait 1.5", "screen");
         Assert.Contains("QuestMastery/TextDescription: DODGE\n", screen);
         Assert.Contains("QuestDestruction/TextDescription: SMASH\n", screen);
-        Assert.Equal(-23f, At<Transform>("MainMenuCanvas/MainMenu/Quests/ExpandedQuestView/SelectedSlider").localPosition.y);
+        Assert.Equal(-23f, At<Transform>(Menu + "Quests/ExpandedQuestView/SelectedSlider").localPosition.y);
 
         menu.ShowQuestClaimedReward(150, 1);
         Assert.Contains("TextRewardNotifier: You got 150 ORBS!\n", Run("screen"));
@@ -178,8 +179,8 @@ public class MenuTests
         Assert.False(menu.destructionQuestElement.btnReward.gameObject.activeSelf);
         menu.SetQuestSelection(2);
         Run("wait 3");
-        Assert.Equal(-353f, At<Transform>("MainMenuCanvas/MainMenu/Quests/ExpandedQuestView/SelectedSlider").localPosition.y);
-        Assert.Equal(new Vector2(-1000f, 0f), At<RectTransform>("MainMenuCanvas/MainMenu/CollectRewardNotifier/TextRewardNotifier").anchoredPosition);
+        Assert.Equal(-353f, At<Transform>(Menu + "Quests/ExpandedQuestView/SelectedSlider").localPosition.y);
+        Assert.Equal(new Vector2(-1000f, 0f), At<RectTransform>(Menu + "CollectRewardNotifier/TextRewardNotifier").anchoredPosition);
 
         screen = Run("click ButtonQuestExit", "wait 2", "screen");
         Assert.DoesNotContain("QuestMastery", screen);
@@ -206,7 +207,7 @@ public class MenuTests
 
         screen = Run("click CurrentMission", "wait 1.5", "screen");
         Assert.Contains("ExpandedCurrentMissions/Mission3/TextDescription: F\n", screen);
-        Assert.Equal(Vector2.zero, At<RectTransform>("MainMenuCanvas/MainMenu/Missions").anchoredPosition);
+        Assert.Equal(Vector2.zero, At<RectTransform>(Menu + "Missions").anchoredPosition);
         screen = Run("click ButtonMissionExit", "wait 2", "screen");
         Assert.DoesNotContain("ExpandedCurrentMissions", screen);
         Assert.Equal(new Vector2(0f, -83f), At<RectTransform>(Fade + "Missions").anchoredPosition);
@@ -236,7 +237,7 @@ public class MenuTests
     {
         string screen = Run("click CurrentWorld", "wait 1.5", "screen");
         Assert.Contains("ExpandedWorldView/ConnectionError: OFFLINE\n", screen);
-        Assert.Contains("button MainState/MainMenuCanvas/MainMenu/World/ExpandedWorldView/ButtonWorldExit\n", screen);
+        Assert.Contains("button MainState/" + Menu + "World/ExpandedWorldView/ButtonWorldExit\n", screen);
         screen = Run("click ButtonWorldExit", "wait 2", "screen");
         Assert.DoesNotContain("ExpandedWorldView", screen);
         TimeManager.hasServerTime = true;
@@ -245,15 +246,15 @@ public class MenuTests
         PlayerPrefs.SetString("WorldSeed", "255");
         menu.UpdateWorldUI();
         Assert.Contains("ExpandedWorldView/ExpandedWorldIDValue: 00000000000000FF\n", Run("screen"));
-        Assert.Equal("00000000000000FF", At<Text>("MainMenuCanvas/MainMenu/World/CurrentWorld/WorldIDValue").text);
+        Assert.Equal("00000000000000FF", At<Text>(Menu + "World/CurrentWorld/WorldIDValue").text);
 
         menu.SetWorldSlider(3, 43200);
-        Assert.Equal(2.5f / 7f, At<Slider>("MainMenuCanvas/MainMenu/World/ExpandedWorldView/WeekSlider").value, 4);
+        Assert.Equal(2.5f / 7f, At<Slider>(Menu + "World/ExpandedWorldView/WeekSlider").value, 4);
 
         System.TimeSpan before = System.TimeSpan.FromSeconds(TimeManager.WorldExpirySeconds - TimeManager.CurrentSeconds);
         menu.SetTimer(90);
         System.TimeSpan after = System.TimeSpan.FromSeconds(TimeManager.WorldExpirySeconds - TimeManager.CurrentSeconds);
-        Assert.Contains(At<Text>("MainMenuCanvas/MainMenu/World/CurrentWorld/NewWorldTimer").text, new[] { before, after }.Select(t => t.Hours + "H " + t.Minutes + "MIN"));
+        Assert.Contains(At<Text>(Menu + "World/CurrentWorld/NewWorldTimer").text, new[] { before, after }.Select(t => t.Hours + "H " + t.Minutes + "MIN"));
         Assert.Equal("00:01:30", At<Text>("OverlayCanvas/Rewards/TextTimer").text);
     }
 
