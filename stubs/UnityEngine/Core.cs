@@ -167,29 +167,23 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        [NonSerialized]
-        internal GameObject owner;
-
-        public GameObject gameObject
-        {
-            get { return owner; }
-            internal set { owner = value; }
-        }
+        [field: NonSerialized]
+        public GameObject gameObject { get; internal set; }
 
         public Transform transform
         {
-            get { return owner.transform; }
+            get { return gameObject.transform; }
         }
 
         public override string name
         {
-            get { return owner.name; }
-            set { owner.name = value; }
+            get { return gameObject.name; }
+            set { gameObject.name = value; }
         }
 
         public T GetComponent<T>()
         {
-            return owner.GetComponent<T>();
+            return gameObject.GetComponent<T>();
         }
 
         /// <summary>The first T on this object or on one above it.</summary>
