@@ -133,6 +133,7 @@ public class MainMenuUIView : EMonoBehaviour
 
     private Text textDailyRewardNotifier;
     private RectTransform rectDailyRewardNotifier;
+    private Sequence notifierSequence;
     public RewardElement rewardElement;
 
 
@@ -157,7 +158,7 @@ public class MainMenuUIView : EMonoBehaviour
 
     /// <summary>
     /// Setting the type while a transition runs is ignored, so the value and the visible panel
-    /// cannot disagree.
+    /// cannot disagree. A switch is itself a transition until its fade completes.
     /// </summary>
     public LeaderboardType leaderboardType
     {
@@ -171,6 +172,7 @@ public class MainMenuUIView : EMonoBehaviour
                 return;
             _leaderboardType = value;
             UpdateLeaderboardUI();
+            isAnimating = true;
         }
     }
     public Button facebookButton
@@ -630,6 +632,14 @@ public class MainMenuUIView : EMonoBehaviour
 
         buttons["LBGlobal"].onClick.RemoveAllListeners();
         buttons["LBFriends"].onClick.RemoveAllListeners();
+
+        Messenger.RemoveListener<GameEventTags>(GameEventTags.ONUPDATESCORE, SetScore);
+    }
+
+    private void OnDestroy()
+    {
+        Messenger.RemoveListener<GameEventTags>(GameEventTags.ONCOMPLETEDQUEST, OnQuestCompleted);
+        Messenger.RemoveListener<GameEventTags>(GameEventTags.ONCHECKPOINTCHANGED, SetSectorText);
     }
 
     /// <summary>
@@ -933,7 +943,7 @@ public class MainMenuUIView : EMonoBehaviour
             settingsEnableBlurToggle.isOn = SettingsController.EnableBlur;
             // The tap or tilt toggle is chosen from the stored control method before the panel
             // fades in.
-            settingsControlToggleGroup.NotifyToggleOn(SettingsController.CurrentControlMethod == SettingsController.ControlMethod.Tap ? settingsTapControlToggle : settingsTiltControlToggle);
+            (SettingsController.CurrentControlMethod == SettingsController.ControlMethod.Tap ? settingsTapControlToggle : settingsTiltControlToggle).isOn = true;
 
             settingsGroup.alpha = 0f;
             settingsPanel.localScale = Vector3.one * 0.9f;
@@ -1729,7 +1739,7 @@ public class MainMenuUIView : EMonoBehaviour
         // panel skips the formatting each tick.
         if (worldTimerText.IsActive())
         {
-            string timeString = seconds > 360000L ? String.Format("{0}H {1}MIN", t.Hours, t.Minutes) : String.Format("{0}MIN {1}SEC", t.Minutes, t.Seconds);
+            string timeString = seconds >= TimeSpan.TicksPerHour ? String.Format("{0}H {1}MIN", t.Hours, t.Minutes) : String.Format("{0}MIN {1}SEC", t.Minutes, t.Seconds);
             worldTimerText.text = timeString;
             expandedWorldTimerText.text = timeString;
 
@@ -1748,7 +1758,6 @@ public class MainMenuUIView : EMonoBehaviour
     /// </summary>
     public void ShowClaimedDailyReward(int index)
     {
-        Sequence notifierSequence = null;
         notifierSequence.Kill(false);
 
         notifierSequence = DOTween.Sequence();

@@ -15,9 +15,15 @@ public static class Messenger
         listeners[eventType] = current + handler;
     }
 
+    public static void RemoveListener<T>(T eventType, MessengerCallback handler)
+    {
+        listeners.TryGetValue(eventType, out MessengerCallback current);
+        listeners[eventType] = current - handler;
+    }
+
     public static void Broadcast<T>(T eventType, params object[] args)
     {
-        if (listeners.TryGetValue(eventType, out MessengerCallback handler))
-            handler(args);
+        listeners.TryGetValue(eventType, out MessengerCallback handler);
+        handler?.Invoke(args);
     }
 }

@@ -146,6 +146,11 @@ public class MenuTests
         screen = Run("click ButtonProfileExit", "wait 2", "screen");
         Assert.DoesNotContain("ProfileNameExtended", screen);
         Assert.Equal(Quaternion.Euler(new Vector3(0f, -6.5f, 0f)), At<Transform>(Fade + "Profile").localRotation);
+
+        Text leftScore = At<Text>(Fade + "Profile/CurrentProfileView/ProfileStats/Score/TextScore");
+        Program.Start();
+        Messenger.Broadcast(GameEventTags.ONUPDATESCORE, 7);
+        Assert.Equal(("0", "7"), (leftScore.text, At<Text>(Fade + "Profile/CurrentProfileView/ProfileStats/Score/TextScore").text));
     }
 
     private static List<QuestData> Line(string done, string current)
@@ -254,7 +259,7 @@ public class MenuTests
         System.TimeSpan before = System.TimeSpan.FromSeconds(TimeManager.WorldExpirySeconds - TimeManager.CurrentSeconds);
         menu.SetTimer(90);
         System.TimeSpan after = System.TimeSpan.FromSeconds(TimeManager.WorldExpirySeconds - TimeManager.CurrentSeconds);
-        Assert.Contains(At<Text>(Menu + "World/CurrentWorld/NewWorldTimer").text, new[] { before, after }.Select(t => t.Hours + "H " + t.Minutes + "MIN"));
+        Assert.Contains(At<Text>(Menu + "World/CurrentWorld/NewWorldTimer").text, new[] { before, after }.Select(t => t.TotalHours >= 1 ? t.Hours + "H " + t.Minutes + "MIN" : t.Minutes + "MIN " + t.Seconds + "SEC"));
         Assert.Equal("00:01:30", At<Text>("OverlayCanvas/Rewards/TextTimer").text);
     }
 
@@ -387,6 +392,11 @@ public class MenuTests
     {
         Messenger.Broadcast(GameEventTags.ONCHECKPOINTCHANGED, 3);
         Assert.Contains("Play/SubText: SECTOR 3\n", Run("screen"));
+
+        Text leftSector = At<Text>(Fade + "Play/SubText");
+        Program.Start();
+        Messenger.Broadcast(GameEventTags.ONCHECKPOINTCHANGED, 4);
+        Assert.Equal("SECTOR 3", leftSector.text);
     }
 
     [Fact]

@@ -241,9 +241,10 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A script. The engine finds its Awake, OnEnable, Start, Update and OnDisable by reflection,
-    /// public or not: Awake once when its object is first active in the scene, OnEnable and OnDisable
-    /// on every change of active or enabled, Start once before its first Update, Update each frame.
+    /// A script. The engine finds its Awake, OnEnable, Start, Update, OnDisable and OnDestroy by
+    /// reflection, public or not: Awake once when its object is first active in the scene, OnEnable and
+    /// OnDisable on every change of active or enabled, Start once before its first Update, Update each
+    /// frame, OnDestroy when its scene is left if it woke.
     /// </summary>
     public class MonoBehaviour : Behaviour
     {
@@ -268,6 +269,13 @@ namespace UnityEngine
             }
             if (isLive != wasLive)
                 Send(wasLive ? "OnDisable" : "OnEnable");
+        }
+
+        /// <summary>Sends OnDestroy to a behaviour that has woken.</summary>
+        internal void Destroy()
+        {
+            if (awoken)
+                Send("OnDestroy");
         }
 
         internal void Send(string message)

@@ -28,12 +28,15 @@ namespace UnityEngine
 
         /// <summary>
         /// Replaces the scene with Scenes/name.layout beside the program: the old scene's behaviours are
-        /// disabled, time runs at its normal scale again, and the new scene's active behaviours wake.
+        /// disabled and destroyed, time runs at its normal scale again, and the new scene's active
+        /// behaviours wake.
         /// </summary>
         public static void LoadScene(string name)
         {
             foreach (GameObject old in roots.ToArray())
                 old.SetActive(false);
+            foreach (MonoBehaviour old in Behaviours(roots.ToArray()))
+                old.Destroy();
             roots.Clear();
             pressed.Clear();
             Time.timeScale = 1f;

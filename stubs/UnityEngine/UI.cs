@@ -98,10 +98,14 @@ namespace UnityEngine.UI
     /// <summary>Its toggles are the ones below it.</summary>
     public class ToggleGroup : MonoBehaviour
     {
+        /// <summary>Told that toggle is on, turns the others off.</summary>
         public void NotifyToggleOn(Toggle toggle)
         {
             foreach (Toggle other in GetComponentsInChildren<Toggle>(true))
-                other.isOn = other == toggle;
+            {
+                if (other != toggle)
+                    other.isOn = false;
+            }
         }
     }
 
