@@ -117,7 +117,7 @@ public class MainMenuUIView : EMonoBehaviour
     private Toggle settingsTiltControlToggle;
     private Toggle settingsEnableBatterySaver;
     private Toggle settingsEnableBlurToggle;
-    private RectTransform settingsEnableRecordingPanel;
+    private RectTransform settingsEnableBatterySaverPanel;
     private Image settingsOverlay;
     public Button settingsFBDisconnectButton;
     public Button settingsFBConnectButton;
@@ -133,7 +133,7 @@ public class MainMenuUIView : EMonoBehaviour
 
     private Text textDailyRewardNotifier;
     private RectTransform rectDailyRewardNotifier;
-    private Sequence notifierSequence;
+    private Sequence dailyRewardNotifierSequence;
     public RewardElement rewardElement;
 
 
@@ -352,8 +352,8 @@ public class MainMenuUIView : EMonoBehaviour
         settingsControlToggleGroup = settingsPanel.Find("SettingsView/Controls/ControlMethod").GetComponent<ToggleGroup>();
         settingsTapControlToggle = settingsControlToggleGroup.transform.Find("TapToggle").GetComponent<Toggle>();
         settingsTiltControlToggle = settingsControlToggleGroup.transform.Find("TiltToggle").GetComponent<Toggle>();
-        settingsEnableRecordingPanel = settingsPanel.Find("SettingsView/Features/EnableBatterySaver").GetComponent<RectTransform>();
-        settingsEnableBatterySaver = settingsEnableRecordingPanel.Find("BatterySaverToggle").GetComponent<Toggle>();
+        settingsEnableBatterySaverPanel = settingsPanel.Find("SettingsView/Features/EnableBatterySaver").GetComponent<RectTransform>();
+        settingsEnableBatterySaver = settingsEnableBatterySaverPanel.Find("BatterySaverToggle").GetComponent<Toggle>();
 
         settingsEnableBlurToggle = settingsPanel.Find("SettingsView/Features/EnableBlur").GetComponent<Toggle>();
 
@@ -1727,23 +1727,23 @@ public class MainMenuUIView : EMonoBehaviour
     }
 
     /// <summary>
-    /// The parameter holds ticks despite its name, because it goes straight into the TimeSpan ticks
+    /// The time left is given in ticks, because it goes straight into the TimeSpan ticks
     /// constructor. The division by TicksPerSecond below turns it back into whole seconds for the
     /// week slider.
     /// </summary>
-    public void SetNewWorldTimer(long seconds)
+    public void SetNewWorldTimer(long ticks)
     {
-        TimeSpan t = new TimeSpan(seconds);
+        TimeSpan t = new TimeSpan(ticks);
 
         // Text and the slider refresh only while the timer label is active, so a hidden world
         // panel skips the formatting each tick.
         if (worldTimerText.IsActive())
         {
-            string timeString = seconds >= TimeSpan.TicksPerHour ? String.Format("{0}H {1}MIN", t.Hours, t.Minutes) : String.Format("{0}MIN {1}SEC", t.Minutes, t.Seconds);
+            string timeString = ticks >= TimeSpan.TicksPerHour ? String.Format("{0}H {1}MIN", t.Hours, t.Minutes) : String.Format("{0}MIN {1}SEC", t.Minutes, t.Seconds);
             worldTimerText.text = timeString;
             expandedWorldTimerText.text = timeString;
 
-            this.SetWorldSlider(TimeManager.CurrentDayNumber, seconds / TimeSpan.TicksPerSecond);
+            this.SetWorldSlider(TimeManager.CurrentDayNumber, ticks / TimeSpan.TicksPerSecond);
         }
     }
 
@@ -1758,12 +1758,12 @@ public class MainMenuUIView : EMonoBehaviour
     /// </summary>
     public void ShowClaimedDailyReward(int index)
     {
-        notifierSequence.Kill(false);
+        dailyRewardNotifierSequence.Kill(false);
 
-        notifierSequence = DOTween.Sequence();
+        dailyRewardNotifierSequence = DOTween.Sequence();
         textDailyRewardNotifier.text = MonoSingleton<DailyRewardManager>.Instance.Description(index);
 
-        notifierSequence.Append(rectDailyRewardNotifier.DOSizeDelta(new Vector2(1105f, 80f), 0.2f))
+        dailyRewardNotifierSequence.Append(rectDailyRewardNotifier.DOSizeDelta(new Vector2(1105f, 80f), 0.2f))
             .Append(textDailyRewardNotifier.rectTransform.DOAnchorPos(Vector2.zero, 0.2f).SetEase(Ease.InBounce))
             .AppendInterval(1.5f)
             .Append(textDailyRewardNotifier.rectTransform.DOAnchorPos(new Vector2(0f, -100f), 0.2f).SetEase(Ease.OutBounce))
@@ -1804,12 +1804,11 @@ public class MainMenuUIView : EMonoBehaviour
     /// </summary>
     public void SetWorldSlider(int dayOfWeek, long seconds)
     {
-        // This is the elapsed part of today in seconds, not a percentage. For example, 86,400 −
-        // 43,200 = 43,200.
-        float addDayPercentage = (86400 - (float)seconds);
-        float incrementPercentatge = (float)(dayOfWeek - 1) / 7f;
-        float currentSecondPercentage = ((float)addDayPercentage / 86400f) * ((float)1 / 7f);
-        float currentTotalPercentage = incrementPercentatge + currentSecondPercentage;
+        // The elapsed part of today in seconds. For example, 86,400 − 43,200 = 43,200.
+        float elapsedDaySeconds = (86400 - (float)seconds);
+        float incrementPercentage = (float)(dayOfWeek - 1) / 7f;
+        float currentSecondPercentage = ((float)elapsedDaySeconds / 86400f) * ((float)1 / 7f);
+        float currentTotalPercentage = incrementPercentage + currentSecondPercentage;
 
         worldSlider.value = currentTotalPercentage;
         SetWorldIndicator(dayOfWeek);
