@@ -426,7 +426,7 @@ public class MainMenuUIView : EMonoBehaviour
 
             if (i < worldParentLine.childCount - 1)
             {
-                worldText[i] = childLine.transform.FindChild("Text").GetComponent<Text>();
+                worldText[i] = childLine.FindChild("Text").GetComponent<Text>();
             }
         }
 
@@ -1101,10 +1101,10 @@ public class MainMenuUIView : EMonoBehaviour
         // args[0] must be a boxed int. Only the first stat entry, the score, is updated on both
         // views.
         int newScore = (int)args[0];
-        Transform childScore = profileStat.GetChild(0).transform;
+        Transform childScore = profileStat.GetChild(0);
         childScore.FindChild("TextScore").GetComponent<Text>().text = string.Format("{0:N0}", newScore);
 
-        Transform childExpandedScore = profileExtendedStat.GetChild(0).transform;
+        Transform childExpandedScore = profileExtendedStat.GetChild(0);
         childExpandedScore.FindChild("TextScore").GetComponent<Text>().text = string.Format("{0:N0}", newScore);
     }
 
@@ -1113,9 +1113,9 @@ public class MainMenuUIView : EMonoBehaviour
     /// </summary>
     public void SetPlayerStats(int highestScore, int bestDistance, int totalOrbs)
     {
-        Transform child1 = profileStat.GetChild(0).transform;
-        Transform child2 = profileStat.GetChild(1).transform;
-        Transform child3 = profileStat.GetChild(2).transform;
+        Transform child1 = profileStat.GetChild(0);
+        Transform child2 = profileStat.GetChild(1);
+        Transform child3 = profileStat.GetChild(2);
         child1.FindChild("TextScore").GetComponent<Text>().text = string.Format("{0:N0}", highestScore);
         child2.FindChild("TextScore").GetComponent<Text>().text = string.Format("{0:N0} M", bestDistance);
         child3.FindChild("TextScore").GetComponent<Text>().text = string.Format("{0:N0}", totalOrbs);
@@ -1127,15 +1127,15 @@ public class MainMenuUIView : EMonoBehaviour
     public void SetExpandedPlayerStats(int highestScore, int bestDistance, int totalOrbs, int sector, int multiplier,
         int nearMiss, int destroyed, int jumps, string time)
     {
-        Transform child1 = profileExtendedStat.GetChild(0).transform;
-        Transform child2 = profileExtendedStat.GetChild(1).transform;
-        Transform child3 = profileExtendedStat.GetChild(2).transform;
-        Transform child4 = profileExtendedStat.GetChild(3).transform;
-        Transform child5 = profileExtendedStat.GetChild(4).transform;
-        Transform child6 = profileExtendedStat.GetChild(5).transform;
-        Transform child7 = profileExtendedStat.GetChild(6).transform;
-        Transform child8 = profileExtendedStat.GetChild(7).transform;
-        Transform child9 = profileExtendedStat.GetChild(8).transform;
+        Transform child1 = profileExtendedStat.GetChild(0);
+        Transform child2 = profileExtendedStat.GetChild(1);
+        Transform child3 = profileExtendedStat.GetChild(2);
+        Transform child4 = profileExtendedStat.GetChild(3);
+        Transform child5 = profileExtendedStat.GetChild(4);
+        Transform child6 = profileExtendedStat.GetChild(5);
+        Transform child7 = profileExtendedStat.GetChild(6);
+        Transform child8 = profileExtendedStat.GetChild(7);
+        Transform child9 = profileExtendedStat.GetChild(8);
 
         child1.FindChild("TextScore").GetComponent<Text>().text = string.Format("{0:N0}", highestScore);
         child2.FindChild("TextScore").GetComponent<Text>().text = string.Format("{0:N0} M", bestDistance);
@@ -1461,8 +1461,7 @@ public class MainMenuUIView : EMonoBehaviour
     /// </summary>
     public void UpdateWorldUI()
     {
-        ulong worldSeed;
-        worldSeed = ulong.Parse(PlayerPrefs.GetString("WorldSeed", "0"));
+        ulong worldSeed = ulong.Parse(PlayerPrefs.GetString("WorldSeed", "0"));
         worldIDText.text = worldSeed.ToString("X16");
         expandedWorldIDText.text = worldSeed.ToString("X16");
     }
@@ -1806,8 +1805,8 @@ public class MainMenuUIView : EMonoBehaviour
     {
         // The elapsed part of today in seconds. For example, 86,400 − 43,200 = 43,200.
         float elapsedDaySeconds = (86400 - (float)seconds);
-        float incrementPercentage = (float)(dayOfWeek - 1) / 7f;
-        float currentSecondPercentage = ((float)elapsedDaySeconds / 86400f) * ((float)1 / 7f);
+        float incrementPercentage = (dayOfWeek - 1) / 7f;
+        float currentSecondPercentage = (elapsedDaySeconds / 86400f) * (1f / 7f);
         float currentTotalPercentage = incrementPercentage + currentSecondPercentage;
 
         worldSlider.value = currentTotalPercentage;
